@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace ImageEditor.Commands
+{
+    class ModifyOriginalImageContext: ICommandContext
+    {
+        public Image NewImage { get; set; }
+    }
+}
