@@ -95,9 +95,9 @@ namespace ImageEditor.Shapes
             centerY = (center.Top + center.Bottom) / 2;
 
             var bounds = Bounds;
-            left = new SelectionMarker(MarkerType.AdjustLeft, MarkerArea(bounds.Left, centerY));
+            left = new SelectionMarker(MarkerType.ArrowStart, MarkerArea(bounds.Left, centerY));
             bounds = Bounds;
-            right = new SelectionMarker(MarkerType.AdjustRight, MarkerArea(bounds.Right, centerY));
+            right = new SelectionMarker(MarkerType.ArrowEnd, MarkerArea(bounds.Right, centerY));
             left.Opposite = right;
             right.Opposite = left;
             return new SelectionMarker[]{
