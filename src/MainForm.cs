@@ -110,7 +110,9 @@ namespace ImageEditor
         /// </summary>
         static ToolStripMenuItem Item(string text, EventHandler click, StateWatcher watcher, Keys shortcut)
         {
-            ToolStripMenuItem item = new ToolStripMenuItem(text, null, click, shortcut);
+            ToolStripMenuItem item = new ToolStripMenuItem(text, null, click);
+            // Set apart from the constructor, which under Mono drops the shortcut.
+            item.ShortcutKeys = shortcut;
             if (watcher != null)
             {
                 item.Enabled = watcher.Enabled;
