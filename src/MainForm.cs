@@ -40,6 +40,10 @@ namespace ImageEditor
             panel.Controls.Add(_view);
             // View.OnPaint draws Model.Image, so the view is hidden while there is none.
             _view.Visible = false;
+            // The view takes the keyboard, which the states and shortcuts read, on a click and when
+            // the in-place text box closes.
+            _view.MouseDown += (s, e) => _view.Focus();
+            _view.ControlRemoved += (s, e) => _view.Focus();
 
             MenuStrip menu = new MenuStrip();
             menu.Items.Add(DropDown("&File",
