@@ -21,7 +21,9 @@ namespace ImageEditor.Commands
 
         void SetBounds(RectangleF bounds)
         {
-            PointF delta = new PointF(_model.Bounds.X - bounds.X, _model.Bounds.Y - bounds.Y);
+            // The bounds are in original pixels and the shapes in displayed ones.
+            float size = _model.ImageQuality.Size;
+            PointF delta = new PointF((_model.Bounds.X - bounds.X) * size, (_model.Bounds.Y - bounds.Y) * size);
 
             //correct shapes' position
             foreach (Shapes.Shape s in _model.Shapes)
@@ -34,7 +36,7 @@ namespace ImageEditor.Commands
 
             //set the new bounds
             _model.Bounds = bounds;
-            _view.Size = Size.Round(bounds.Size);
+            _view.Size = _model.Image.Size;
             _view.Invalidate();
 
         }

@@ -54,9 +54,11 @@ namespace ImageEditor.Commands
         private Image OriginalImageCut(RectangleF rect)
         {
             Image originalImage = new Bitmap(_model.OriginalImage);
-            // The selection is in displayed-image scale and is mapped back to original pixels. For
-            // example, at size 0.5, 10,10,20,20 becomes 20,20,40,40.
+            // The selection is in displayed-image scale and is mapped back to original pixels,
+            // then moved by the crop's offset. For example, at size 0.5 and uncropped, 10,10,20,20
+            // becomes 20,20,40,40.
             rect = _model.ImageQuality.RevertRectangle(rect);
+            rect.Offset(_model.Bounds.Location);
             using (var g = Graphics.FromImage(originalImage))
                 g.FillRectangle(Brushes.White, rect);
             return originalImage;

@@ -16,7 +16,7 @@ namespace ImageEditor.Commands
             ColorDialog dlg = new ColorDialog();
             dlg.AllowFullOpen = true;
             dlg.AnyColor = true;
-            dlg.Color = _view.SelectedShape.Color;
+            dlg.Color = (_view.SelectedShape as TextBased).FillColor;
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 SetColorContext ctx = new SetColorContext();

@@ -41,8 +41,9 @@ namespace ImageEditor.ViewStates {
         private Image OriginalImageCut(RectangleF rect) {
             Image res = new Bitmap(_model.OriginalImage);
             // The rectangle is in displayed (scaled) coordinates, so it is mapped back to
-            // original-image pixels before filling.
+            // original-image pixels, and moved by the crop's offset, before filling.
             rect = _model.ImageQuality.RevertRectangle(rect);
+            rect.Offset(_model.Bounds.Location);
             using (Graphics g = Graphics.FromImage(res)) {                
                 g.FillRectangle(Brushes.White, rect);
             }
