@@ -235,7 +235,7 @@ namespace ImageEditor {
             _selectedBackground = Rectangle.Empty;
             // DrawToBitmap draws the whole control into img; it needs a bitmap of at least the
             // control's Width and Height.
-            DrawToBitmap(img, Bounds);
+            DrawToBitmap(img, ClientRectangle);
             _selectedBackground = background;
             _selectedShape = shape;
             return img;
