@@ -166,9 +166,9 @@ namespace ImageEditor
                     image = new Bitmap(file);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                MessageBox.Show(this, "Cannot open " + fileName + ": " + e.Message, Text,
+                MessageBox.Show(this, fileName + " could not be opened as a picture.", Text,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }

@@ -16,7 +16,7 @@ namespace ImageEditor.ImageAdjustment {
             Quality = quality.Clone();
             Text = "Adjust image";
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(640, 480);
+            ClientSize = new Size(760, 480);
 
             _preview = new ImagePanel(bounds);
             _preview.Image = image;
