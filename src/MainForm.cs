@@ -155,7 +155,7 @@ namespace ImageEditor
             }
         }
 
-        void Open(string fileName)
+        internal void Open(string fileName)
         {
             Image image;
             try
@@ -190,7 +190,7 @@ namespace ImageEditor
         /// <summary>
         /// With no file name, it asks for one first.
         /// </summary>
-        void Save(string fileName)
+        internal void Save(string fileName)
         {
             if (fileName == null)
             {
