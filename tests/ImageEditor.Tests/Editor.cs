@@ -47,8 +47,16 @@ namespace ImageEditor.Tests
             return fileName;
         }
 
+        /// <summary>
+        /// The command's watcher is brought up to date first, as the program's idle does.
+        /// </summary>
         public void Execute(Type command, ICommandContext context = null)
         {
+            StateWatcher watcher = Controller.GetWatcher(command);
+            if (watcher != null)
+            {
+                watcher.Update();
+            }
             Controller.Execute(command, context);
         }
 
