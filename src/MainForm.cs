@@ -17,8 +17,6 @@ namespace ImageEditor
         Model _model;
         View _view;
         Controller _controller;
-        // Enabled while there is a picture: the base StateWatcher adds no condition of its own.
-        StateWatcher _imageWatcher;
 
         public MainForm(string fileName)
         {
@@ -30,8 +28,9 @@ namespace ImageEditor
             _view = new View(_model, statusLabel);
             _controller = new Controller(_view);
             _controller.DirtyChanged += (s, e) => UpdateTitle();
-            _imageWatcher = new StateWatcher();
-            _imageWatcher.View = _view;
+            // Enabled while there is a picture: the base StateWatcher adds no condition of its own.
+            StateWatcher imageWatcher = new StateWatcher();
+            imageWatcher.View = _view;
 
             // DraggingBand limits its band to the part of the view shown inside this panel.
             Panel panel = new Panel();
@@ -48,8 +47,8 @@ namespace ImageEditor
             MenuStrip menu = new MenuStrip();
             menu.Items.Add(DropDown("&File",
                 Item("&Open...", (s, e) => OpenFile(), null, Keys.None),
-                Item("&Save", (s, e) => Save(_model.FileName), _imageWatcher, Keys.None),
-                Item("Save &As...", (s, e) => Save(null), _imageWatcher, Keys.None)));
+                Item("&Save", (s, e) => Save(_model.FileName), imageWatcher, Keys.None),
+                Item("Save &As...", (s, e) => Save(null), imageWatcher, Keys.None)));
             menu.Items.Add(DropDown("&Edit",
                 Item("&Undo", typeof(Undo), Keys.Control | Keys.Z),
                 Item("&Redo", typeof(Redo), Keys.Control | Keys.Y),
@@ -60,8 +59,8 @@ namespace ImageEditor
                 Item("&Delete", typeof(DeleteSelection), Keys.None),
                 new ToolStripSeparator(),
                 // Nothing else starts ClipboardOperation, and it has no command class.
-                Item("Copy &area", (s, e) => _view.CurrentState = new ViewStates.ClipboardOperation(_view, false), _imageWatcher, Keys.None),
-                Item("Cut ar&ea", (s, e) => _view.CurrentState = new ViewStates.ClipboardOperation(_view, true), _imageWatcher, Keys.None)));
+                Item("Copy &area", (s, e) => _view.CurrentState = new ViewStates.ClipboardOperation(_view, false), imageWatcher, Keys.None),
+                Item("Cut ar&ea", (s, e) => _view.CurrentState = new ViewStates.ClipboardOperation(_view, true), imageWatcher, Keys.None)));
             menu.Items.Add(DropDown("&Tools",
                 Item("&Pointer", typeof(SelectionTool), Keys.None),
                 Item("&Rectangle", typeof(BeginCreateShape<RectangleShape>), Keys.None),
@@ -184,7 +183,6 @@ namespace ImageEditor
             _controller.Dirty = false;
             _view.CurrentState = new ViewStates.Normal(_view);
             _view.Focus();
-            UpdateTitle();
         }
 
         /// <summary>
@@ -212,7 +210,6 @@ namespace ImageEditor
             }
             _model.FileName = fileName;
             _controller.Dirty = false;
-            UpdateTitle();
         }
 
         static ImageFormat FormatOf(string fileName)
