@@ -9,6 +9,8 @@ namespace ImageEditor.Commands
     [StateWatcher(typeof(TextBasedWatcher))]
     class EditText: Command
     {
+        TextBox _textbox;
+
         public EditText(View view)
             : base(view, UndoOptions.DontAddToStack)
         { }
@@ -18,7 +20,7 @@ namespace ImageEditor.Commands
             TextBased shape = _view.SelectedShape as TextBased;
 
             //create a multiline text box
-            TextBox tbox = new TextBox();
+            TextBox tbox = _textbox = new TextBox();
             tbox.Multiline = true;
             tbox.Bounds = Rectangle.Round(shape.TextRectangle);
             tbox.Font = shape.Font;
@@ -33,6 +35,14 @@ namespace ImageEditor.Commands
             tbox.Focus();
             tbox.Capture = true;
             tbox.SelectAll();
+            //opened from another control's mouse handling, the box can lose the capture unnoticed
+            //(under Mono), and a click outside it then reaches the view
+            _view.MouseDown += new MouseEventHandler(View_MouseDown);
+        }
+
+        private void View_MouseDown(object sender, MouseEventArgs e)
+        {
+            CommitText(_textbox);
         }
 
         private void Textbox_KeyDown(object sender, KeyEventArgs e)
@@ -53,20 +63,26 @@ namespace ImageEditor.Commands
 
             if (!tb.Capture)
             {
-                //update the shape with the text
-                SetTextContext ctx = new SetTextContext();
-                ctx.Shape = _view.SelectedShape as TextBased;
-                ctx.NewText = tb.Text;
-                _view.Controller.Execute(typeof(SetText), ctx);
-
-                CloseTextbox(tb);
+                CommitText(tb);
             }
+        }
+
+        private void CommitText(TextBox tb)
+        {
+            //update the shape with the text
+            SetTextContext ctx = new SetTextContext();
+            ctx.Shape = _view.SelectedShape as TextBased;
+            ctx.NewText = tb.Text;
+            _view.Controller.Execute(typeof(SetText), ctx);
+
+            CloseTextbox(tb);
         }
 
         private void CloseTextbox(TextBox textbox)
         {
             textbox.MouseCaptureChanged -= new EventHandler(Textbox_MouseCaptureChanged);
             textbox.KeyDown -= new KeyEventHandler(Textbox_KeyDown);
+            _view.MouseDown -= new MouseEventHandler(View_MouseDown);
             _view.Controls.Remove(textbox);
         }
     }

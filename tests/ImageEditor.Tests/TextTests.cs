@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ImageEditor.Commands;
 using ImageEditor.Options;
@@ -65,6 +66,16 @@ namespace ImageEditor.Tests
                 editor.MouseAt(250, 150);
                 box.Capture = false;
                 Assert.Equal("new", text.Text);
+                Assert.Empty(editor.View.Controls);
+                editor.Execute(typeof(Undo));
+                Assert.Equal("old", text.Text);
+
+                // Opened by a double-click, the box may not hold the mouse, and the click reaches the view.
+                editor.View.CurrentState.OnLeftDoubleClick();
+                editor.View.Controls.OfType<TextBox>().Single().Text = "again";
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(editor.View, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 250, 150, 0) });
+                Assert.Equal("again", text.Text);
                 Assert.Empty(editor.View.Controls);
                 editor.Execute(typeof(Undo));
                 Assert.Equal("old", text.Text);
