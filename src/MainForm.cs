@@ -236,5 +236,11 @@ namespace ImageEditor
             base.OnFormClosing(e);
             e.Cancel = !MayDiscardChanges();
         }
+
+        // A letter typed without Alt goes to the view's states, not to a menu's mnemonic.
+        protected override bool ProcessMnemonic(char charCode)
+        {
+            return (Control.ModifierKeys & Keys.Alt) == Keys.Alt && base.ProcessMnemonic(charCode);
+        }
     }
 }

@@ -83,6 +83,20 @@ namespace ImageEditor.Tests
         }
 
         [Fact]
+        public void LettersTypedWithoutAltAreNoMenuMnemonics()
+        {
+            using (Editor editor = new Editor())
+            {
+                Text text = editor.Add<Text>(20, 20, 150, 40);
+                MethodInfo processDialogChar = typeof(Control).GetMethod("ProcessDialogChar", BindingFlags.NonPublic | BindingFlags.Instance);
+                // "e" and "d" are the mnemonics of Edit and its Delete.
+                Assert.False((bool)processDialogChar.Invoke(editor.View, new object[] { 'e' }));
+                Assert.False((bool)processDialogChar.Invoke(editor.View, new object[] { 'd' }));
+                Assert.Same(text, editor.Model.Shapes.Single());
+            }
+        }
+
+        [Fact]
         public void TheTextDialogsResultIsOneUndoStep()
         {
             using (Editor editor = new Editor())
