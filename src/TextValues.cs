@@ -7,15 +7,29 @@ namespace ImageEditor
     class TextValues : IDisposable
     {
         Mutex _mutex = new Mutex(false, "Global\\BasicImageEditor{E0D6C0DA-5FB0-453d-9F58-4F88DCA20A84}");
+        //without the lock the file is neither read nor written
+        bool _owned;
 
         public TextValues()
         {
-            _mutex.WaitOne(5000, false);
+            try
+            {
+                _owned = _mutex.WaitOne(5000, false);
+            }
+            catch (AbandonedMutexException)
+            {
+                //the holder ended without releasing it, and the lock is now ours
+                _owned = true;
+            }
         }
 
         public void Dispose()
         {
-            _mutex.ReleaseMutex();
+            if (_owned)
+            {
+                _mutex.ReleaseMutex();
+            }
+            _mutex.Close();
         }
 
         string FilePath
@@ -53,13 +67,17 @@ namespace ImageEditor
         {
             try
             {
+                if (!_owned)
+                {
+                    return new string[] { };
+                }
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
                 doc.Load(FilePath);
-                List<string> data = new List<string>(doc.FirstChild.ChildNodes.Count);
-                if (doc.FirstChild.Name == "TextValues")
+                List<string> data = new List<string>(doc.DocumentElement.ChildNodes.Count);
+                if (doc.DocumentElement.Name == "TextValues")
                 {
-                    foreach (System.Xml.XmlNode node in doc.FirstChild)
+                    foreach (System.Xml.XmlNode node in doc.DocumentElement)
                     {
                         if (node.Name == "Value")
                         {
@@ -80,6 +98,10 @@ namespace ImageEditor
         {
             try
             {
+                if (!_owned)
+                {
+                    return;
+                }
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 System.Xml.XmlElement root = doc.CreateElement("TextValues");
                 doc.AppendChild(root);

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ImageEditor.Commands;
 using ImageEditor.Options;
@@ -38,6 +39,41 @@ namespace ImageEditor.Tests
                     dialog.AcceptButton.PerformClick();
                     dialog.AcceptButton.PerformClick();
                 }
+                using (TextValues values = new TextValues())
+                {
+                    Assert.Equal(new[] { "first", "second <&>", "third" }, values.ReadTextValues());
+                }
+                // Held elsewhere past the five seconds' wait, the file is left alone and nothing throws.
+                const string lockName = "Global\\BasicImageEditor{E0D6C0DA-5FB0-453d-9F58-4F88DCA20A84}";
+                ManualResetEvent held = new ManualResetEvent(false), done = new ManualResetEvent(false);
+                Thread holder = new Thread(() =>
+                {
+                    using (Mutex other = new Mutex(false, lockName))
+                    {
+                        other.WaitOne();
+                        held.Set();
+                        done.WaitOne();
+                        other.ReleaseMutex();
+                    }
+                });
+                holder.Start();
+                held.WaitOne();
+                try
+                {
+                    using (TextValues values = new TextValues())
+                    {
+                        values.WriteTextValues(new[] { "unlocked" });
+                    }
+                }
+                finally
+                {
+                    done.Set();
+                    holder.Join();
+                }
+                // Left held by a holder that ended, the lock passes on.
+                Thread ended = new Thread(() => new Mutex(false, lockName).WaitOne());
+                ended.Start();
+                ended.Join();
                 using (TextValues values = new TextValues())
                 {
                     Assert.Equal(new[] { "first", "second <&>", "third" }, values.ReadTextValues());
