@@ -107,7 +107,9 @@ namespace ImageEditor {
             e.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
             e.Graphics.DrawImage(Model.Image, Point.Empty);
             if (!_selectedBackground.IsEmpty) {
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(50, Color.Gray)), SelectedBackground);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(50, Color.Gray))) {
+                    e.Graphics.FillRectangle(brush, SelectedBackground);
+                }
                 e.Graphics.DrawRectangle(Pens.Black, Rectangle.Round(SelectedBackground));
             }
             foreach (Shape shape in Model.Shapes) {
@@ -216,8 +218,9 @@ namespace ImageEditor {
 
         public Image GetCompositeImage(Rectangle bounds) {
             Bitmap composite = new Bitmap(bounds.Width, bounds.Height);
-            using (Graphics g = Graphics.FromImage(composite)) {
-                g.DrawImage(GetCompositeImage(), 0, 0, bounds, GraphicsUnit.Pixel);
+            using (Graphics g = Graphics.FromImage(composite))
+            using (Image whole = GetCompositeImage()) {
+                g.DrawImage(whole, 0, 0, bounds, GraphicsUnit.Pixel);
             }
             return composite;
         }

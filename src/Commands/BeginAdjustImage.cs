@@ -20,6 +20,7 @@ namespace ImageEditor.Commands
                 ctx.Quality = dlg.Quality;
                 _view.Controller.Execute(typeof(AdjustImage), ctx);
             }
+            dlg.Dispose();
         }
     }
 }

@@ -84,6 +84,7 @@ namespace ImageEditor.Commands
             textbox.KeyDown -= new KeyEventHandler(Textbox_KeyDown);
             _view.MouseDown -= new MouseEventHandler(View_MouseDown);
             _view.Controls.Remove(textbox);
+            textbox.Dispose();
         }
     }
 }

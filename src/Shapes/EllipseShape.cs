@@ -16,7 +16,10 @@ namespace ImageEditor.Shapes
         /// </summary>
         public override void PaintAt(Graphics g, RectangleF bounds)
         {
-            g.DrawEllipse(new Pen(Color, 4), bounds);
+            using (Pen pen = new Pen(Color, 4))
+            {
+                g.DrawEllipse(pen, bounds);
+            }
         }
     } 
 }

@@ -37,7 +37,10 @@ namespace ImageEditor.Shapes
         {
             if (_image == null)
             {
-                g.DrawRectangle(new Pen(Color, 4), Rectangle.Round(bounds));
+                using (Pen pen = new Pen(Color, 4))
+                {
+                    g.DrawRectangle(pen, Rectangle.Round(bounds));
+                }
                 return;
             }
 

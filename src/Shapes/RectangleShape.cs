@@ -9,7 +9,10 @@ namespace ImageEditor.Shapes
     {
         public override void PaintAt(Graphics g, RectangleF bounds)
         {
-            g.DrawRectangle(new Pen(Color, 4), Rectangle.Round(bounds));
+            using (Pen pen = new Pen(Color, 4))
+            {
+                g.DrawRectangle(pen, Rectangle.Round(bounds));
+            }
         }
     }
 }

@@ -84,6 +84,7 @@ namespace ImageEditor.Shapes
             finally
             {
                 g.Transform = save;
+                save.Dispose();
 
             }
         }

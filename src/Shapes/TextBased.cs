@@ -111,7 +111,10 @@ namespace ImageEditor.Shapes
                 sf.Trimming = StringTrimming.EllipsisWord;
                 // The brush uses the outline colour, so text and outline are always drawn in the
                 // same colour.
-                g.DrawString(this.Text, this.Font, new SolidBrush(this.Color), bounds, sf);
+                using (SolidBrush brush = new SolidBrush(this.Color))
+                {
+                    g.DrawString(this.Text, this.Font, brush, bounds, sf);
+                }
             }
         }
     }

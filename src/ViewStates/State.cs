@@ -82,6 +82,7 @@ namespace ImageEditor.ViewStates {
                         ts.Color = dialog.ForeShapeColor;
                     }
                 }
+                dialog.Dispose();
             }
         }
 
