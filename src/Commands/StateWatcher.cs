@@ -35,7 +35,7 @@ namespace ImageEditor.Commands
         }
 
         public delegate void EnabledChangedDelegate(bool enabled);
-        EnabledChangedDelegate d;
+        EnabledChangedDelegate _enabledChanged;
 
         /// <summary>
         /// These accessors use a hand-written backing delegate so Update can invoke it directly.
@@ -45,29 +45,29 @@ namespace ImageEditor.Commands
         {
             add
             {
-                d = (EnabledChangedDelegate)
-                    Delegate.Combine(d, value);
+                _enabledChanged = (EnabledChangedDelegate)
+                    Delegate.Combine(_enabledChanged, value);
             }
             remove
             {
-                d = (EnabledChangedDelegate)
-                    Delegate.Remove(d, value);
+                _enabledChanged = (EnabledChangedDelegate)
+                    Delegate.Remove(_enabledChanged, value);
             }
         }
 
         public delegate void CheckedChangedDelegate(bool check);
-        CheckedChangedDelegate f;
+        CheckedChangedDelegate _checkedChanged;
         public event CheckedChangedDelegate CheckedChanged
         {
             add
             {
-                f = (CheckedChangedDelegate)
-                    Delegate.Combine(f, value);
+                _checkedChanged = (CheckedChangedDelegate)
+                    Delegate.Combine(_checkedChanged, value);
             }
             remove
             {
-                f = (CheckedChangedDelegate)
-                    Delegate.Remove(f, value);
+                _checkedChanged = (CheckedChangedDelegate)
+                    Delegate.Remove(_checkedChanged, value);
             }
         }
         public bool Enabled 
@@ -91,18 +91,18 @@ namespace ImageEditor.Commands
             if (isEnabled != Enabled)
             {
                 Enabled = isEnabled;
-                if (d != null)
+                if (_enabledChanged != null)
                 {
-                    d(isEnabled);
+                    _enabledChanged(isEnabled);
                 }
             }
             bool isChecked = Model.Image != null && IsChecked();
             if (isChecked != Checked)
             {
                 Checked = isChecked;
-                if (f != null)
+                if (_checkedChanged != null)
                 {
-                    f(isChecked);
+                    _checkedChanged(isChecked);
                 }
             }
         }
