@@ -81,18 +81,18 @@ namespace ImageEditor.ViewStates {
         private void ShowContextMenu(Point pt, bool copyAndCut, bool edit) {
             ContextMenu cm = new ContextMenu();
             if (copyAndCut) {
-                MenuItem menuItem = new MenuItem("Copy", (o, ea) => _view.Controller.Execute(typeof(ClipboardCopy)));
-                MenuItem menuItem2 = new MenuItem("Cut", (o, ea) => _view.Controller.Execute(typeof(ClipboardCut)));
-                cm.MenuItems.Add(menuItem);
-                cm.MenuItems.Add(menuItem2);
+                MenuItem copyItem = new MenuItem("Copy", (o, ea) => _view.Controller.Execute(typeof(ClipboardCopy)));
+                MenuItem cutItem = new MenuItem("Cut", (o, ea) => _view.Controller.Execute(typeof(ClipboardCut)));
+                cm.MenuItems.Add(copyItem);
+                cm.MenuItems.Add(cutItem);
             }
-            MenuItem menuItem3 = new MenuItem("Paste", (o, ea) => _view.Controller.Execute(typeof(ClipboardPaste)));
-            menuItem3.Enabled = AcceptableDataInClipboard.CanPaste;
-            cm.MenuItems.Add(menuItem3);
+            MenuItem pasteItem = new MenuItem("Paste", (o, ea) => _view.Controller.Execute(typeof(ClipboardPaste)));
+            pasteItem.Enabled = AcceptableDataInClipboard.CanPaste;
+            cm.MenuItems.Add(pasteItem);
             if (edit) {
-                MenuItem menuItem4 = new MenuItem("Edit", (o, ea) => TryEnterText(_view.SelectedShape, true));
+                MenuItem editItem = new MenuItem("Edit", (o, ea) => TryEnterText(_view.SelectedShape, true));
                 cm.MenuItems.Add(new MenuItem("-"));
-                cm.MenuItems.Add(menuItem4);
+                cm.MenuItems.Add(editItem);
             }
             cm.Show(_view, pt);
         }
