@@ -41,9 +41,9 @@ namespace ImageEditor.ViewStates
         double CurrentAngle()
         {
             System.Drawing.Point current = System.Windows.Forms.Control.MousePosition;
-            double hip = current.X - _center.X;
-            double oc = current.Y - _center.Y;
-            double angle = Math.Atan2(oc, hip) * 180 / Math.PI + 90;
+            double dx = current.X - _center.X;
+            double dy = current.Y - _center.Y;
+            double angle = Math.Atan2(dy, dx) * 180 / Math.PI + 90;
 
             if ((System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift) == System.Windows.Forms.Keys.Shift)
             {
