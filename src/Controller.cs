@@ -141,10 +141,10 @@ namespace ImageEditor
         bool WatcherFromClass(Type command, out StateWatcher watcher)
         {
             watcher = null;
-            object[] ra = command.GetCustomAttributes(typeof(StateWatcherAttribute), false);
-            if (ra.Length == 1)
+            object[] attributes = command.GetCustomAttributes(typeof(StateWatcherAttribute), false);
+            if (attributes.Length == 1)
             {
-                StateWatcherAttribute att = ra[0] as StateWatcherAttribute;
+                StateWatcherAttribute att = attributes[0] as StateWatcherAttribute;
                 ConstructorInfo constructor = att.Watcher.GetConstructor(new Type[] { });
                 watcher = constructor.Invoke(new object[] { }) as StateWatcher;
                 return true;
@@ -161,8 +161,8 @@ namespace ImageEditor
             {
                 if (mi.IsStatic)
                 {
-                    object[] ra = mi.GetCustomAttributes(typeof(WatcherFactoryAttribute), false);
-                    if (ra.Length > 0)
+                    object[] attributes = mi.GetCustomAttributes(typeof(WatcherFactoryAttribute), false);
+                    if (attributes.Length > 0)
                     {
                         watcher = mi.Invoke(null, new object[] { }) as StateWatcher;
                         return true;
