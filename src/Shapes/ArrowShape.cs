@@ -23,9 +23,9 @@ namespace ImageEditor.Shapes
 
             float top = bounds.Top;
             // The shaft takes the middle third of the height. The head spans the full height.
-            float minRect = bounds.Top + bounds.Height/3;
+            float shaftTop = bounds.Top + bounds.Height/3;
             float middleY = bounds.Top + bounds.Height/2;
-            float maxRect = bounds.Top + bounds.Height*2/3;
+            float shaftBottom = bounds.Top + bounds.Height*2/3;
             float bottom = bounds.Bottom;
 
             using(var arrow = new GraphicsPath())
@@ -33,14 +33,14 @@ namespace ImageEditor.Shapes
                 // Traces the outline from the shaft's upper left corner round the tip and back.
                 // The last point repeats the first to close it.
                 arrow.AddLines(new PointF[]{
-                                    new PointF(left, minRect),
-                                    new PointF(right, minRect),
+                                    new PointF(left, shaftTop),
+                                    new PointF(right, shaftTop),
                                     new PointF(right, top),
                                     new PointF(arrowTip, middleY),
                                     new PointF(right, bottom),
-                                    new PointF(right, maxRect),
-                                    new PointF(left, maxRect),
-                                    new PointF(left, minRect),
+                                    new PointF(right, shaftBottom),
+                                    new PointF(left, shaftBottom),
+                                    new PointF(left, shaftTop),
                                 });
                 using(Brush brush = new SolidBrush(Color))
                     g.FillPath(brush, arrow);

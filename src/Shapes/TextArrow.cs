@@ -20,28 +20,28 @@ namespace ImageEditor.Shapes
             float
 
                 left = bounds.Left,
-                ct0 = left + bounds.Width * 2.0f / 3.0f,
+                shaftRight = left + bounds.Width * 2.0f / 3.0f,
                 right = bounds.Right,
                 top = bounds.Top,
-                ct1 = top + bounds.Height * 1.0f / 4.0f,
+                shaftTop = top + bounds.Height * 1.0f / 4.0f,
                 cy = top + bounds.Height * 1.0f / 2.0f,
-                ct3 = top + bounds.Height * 3.0f / 4.0f,
+                shaftBottom = top + bounds.Height * 3.0f / 4.0f,
                 bottom = bounds.Bottom;
             using (GraphicsPath gp = new GraphicsPath())
             {
                 gp.AddLines(new PointF[] {
-                    new PointF(left, ct1),
-                    new PointF(ct0, ct1),
-                    new PointF(ct0, top),
+                    new PointF(left, shaftTop),
+                    new PointF(shaftRight, shaftTop),
+                    new PointF(shaftRight, top),
                     new PointF(right, cy),
-                    new PointF(ct0, bottom),
-                    new PointF(ct0, ct3),
-                    new PointF(left, ct3),
-                    new PointF(left, ct1) });
+                    new PointF(shaftRight, bottom),
+                    new PointF(shaftRight, shaftBottom),
+                    new PointF(left, shaftBottom),
+                    new PointF(left, shaftTop) });
                 using (Brush fillBrush = new SolidBrush(this.FillColor))
                     g.FillPath(fillBrush, gp);
-                using (Pen fillBrush = new Pen(this.Color))
-                    g.DrawPath(fillBrush, gp);
+                using (Pen outlinePen = new Pen(this.Color))
+                    g.DrawPath(outlinePen, gp);
             }
             // Only angles strictly between 90 and 270 count as pointing backwards; exactly 90 or
             // 270 keeps the text upright.
@@ -61,7 +61,7 @@ namespace ImageEditor.Shapes
 
             // The text box covers the middle half of the height, from one quarter to three
             // quarters, matching the arrow shaft; for a height of 40 it spans 10 to 30.
-            PaintText(g, new RectangleF(left, ct1, bounds.Width * 5.0f / 6.0f, ct3 - ct1));
+            PaintText(g, new RectangleF(left, shaftTop, bounds.Width * 5.0f / 6.0f, shaftBottom - shaftTop));
         }
 
         public override RectangleF TextRectangle
