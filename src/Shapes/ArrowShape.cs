@@ -88,16 +88,10 @@ namespace ImageEditor.Shapes
         /// </summary>
         protected override Shape.SelectionMarker[] CreateSelectionMarkers()
         {
-            float centerY = 0;
-            SelectionMarker left, right;
+            float centerY = (Bounds.Top + Bounds.Bottom) / 2;
 
-            var center = Bounds;
-            centerY = (center.Top + center.Bottom) / 2;
-
-            var bounds = Bounds;
-            left = new SelectionMarker(MarkerType.ArrowStart, MarkerArea(bounds.Left, centerY));
-            bounds = Bounds;
-            right = new SelectionMarker(MarkerType.ArrowEnd, MarkerArea(bounds.Right, centerY));
+            SelectionMarker left = new SelectionMarker(MarkerType.ArrowStart, MarkerArea(Bounds.Left, centerY));
+            SelectionMarker right = new SelectionMarker(MarkerType.ArrowEnd, MarkerArea(Bounds.Right, centerY));
             left.Opposite = right;
             right.Opposite = left;
             return new SelectionMarker[]{

@@ -55,7 +55,7 @@ namespace ImageEditor.ViewStates
             //and assigned with the configured default size
             Commands.CreateShapeContext ctx = new Commands.CreateShapeContext();
             ctx.Shape = Shapes.Shape.Create(ShapeType);
-            ctx.Shape.Bounds = new System.Drawing.RectangleF((System.Drawing.PointF)_view.PointToClient(System.Windows.Forms.Control.MousePosition), 
+            ctx.Shape.Bounds = new System.Drawing.RectangleF(_view.PointToClient(System.Windows.Forms.Control.MousePosition), 
                 ctx.Shape.DefaultSize);
             _view.Controller.Execute(typeof(Commands.CreateShape), ctx);
 
